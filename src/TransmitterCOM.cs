@@ -33,8 +33,14 @@ namespace Transmission
         public void Send(byte[] data)
         {
             OpenPort();
-            _port.Write(data, 0, data.Length);
-            ClosePort();
+            try
+            {
+                _port.Write(data, 0, data.Length);
+            }
+            finally
+            {
+                ClosePort();
+            }
         }
 
         private void OpenPort()
