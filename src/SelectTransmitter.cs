@@ -2,17 +2,17 @@ namespace Transmission
 {
     class SelectTransmitter
     {
-        public ITransmitter Get(ITransmissionParameters _parameters)
+        public ITransmitter Get(ITransmissionParameters parameters)
         {
             // Any value other than TCP or COM, such as an undefined enum value, falls to the
             // default and gets a sender that does nothing.
-            switch (_parameters.ConnectionInterface)
+            switch (parameters.ConnectionInterface)
             {
                 case ConnectionInterface.TCP:
-                    return new TransmitterTCP(_parameters.AddressIP, _parameters.PortTCP);
+                    return new TransmitterTCP(parameters.AddressIP, parameters.PortTCP);
 
                 case ConnectionInterface.COM:
-                    return new TransmitterCOM(_parameters.PortCOM, _parameters.Baudrate);
+                    return new TransmitterCOM(parameters.PortCOM, parameters.Baudrate);
 
                 default:
                     return new TransmitterEmpty();
