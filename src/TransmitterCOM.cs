@@ -21,8 +21,7 @@ namespace Transmission
         private void Initialization()
         {
             // A port number of 3 gives the name "COM3".
-            string PortName = string.Format("COM{0}", _portNumber);
-            _port = new SerialPort(PortName);
+            _port = new SerialPort(string.Format("COM{0}", _portNumber));
             _port.BaudRate = _baudrate;
             _port.WriteBufferSize = 4096;
             // In milliseconds: a write that cannot finish within 10 seconds throws a
